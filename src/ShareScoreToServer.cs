@@ -30,8 +30,9 @@ public class ShareScoreToServer : MonoBehaviour
     {
         Input.multiTouchEnabled = false;
 
-        // Reads the "ROOM" and "LEVEL" keys, not Config.KEY_SCORE. Both show 0 if never saved.
-        textYourScore.text = "Your Score: " + PlayerPrefs.GetInt("ROOM", 0);
+        // Reads the best score that LevelManager saves under Config.KEY_SCORE, and the "LEVEL"
+        // key. Both show 0 if never saved.
+        textYourScore.text = "Your Score: " + PlayerPrefs.GetInt(Config.KEY_SCORE, 0);
         textYourLevel.text = "Your Level: " + PlayerPrefs.GetInt("LEVEL", 0);
 
         username = PlayerPrefs.GetString("USERNAME", string.Empty);
