@@ -106,7 +106,9 @@ public class RuleTests : Play
         crate.AddComponent<Collider>();
         crate.transform.position = new Vector3(5, 0, 5);
         new GameObject("Twin") { tag = "Player" }.AddComponent<Collider>();
-        Run("wait 1");
+        Run("wait 0.4");
+        Assert.Equal(100, Get<PlayerHealth>("Player").currentHealth);
+        Run("wait 0.6");
         Assert.Equal(90, Get<PlayerHealth>("Player").currentHealth);
     }
 
