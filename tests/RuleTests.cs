@@ -43,12 +43,14 @@ public class RuleTests : Play
         target.transform.position = new Vector3(0, 3, 10);
         Run("aim Target", "wait 1");
         Assert.Equal("Level: 1", Text("LevelText").text);
+        AudioSource shot = Get<AudioSource>("Gun");
         foreach (string ammo in new[] { "Shotgun: 0", "Machine gun: 0" })
         {
+            shot.isPlaying = false;
             Run("send Gun ServerChangeWeaponRight", "send LevelText showLevel", "wait 0.4");
             Assert.Equal(ammo, Text("AmmorText").text);
             Assert.Equal("Ammo Empty!!!", Text("LevelText").text);
-            Assert.False(Get<Light>("Gun").enabled);
+            Assert.False(shot.isPlaying);
         }
         Run("aim 0 10 0", "send Gun ServerChangeWeaponRight", "send LevelText showLevel", "aim Target", "wait 3.2");
         Assert.Equal("Thunder gun: 0", Text("AmmorText").text);
