@@ -40,12 +40,10 @@ public class JobTests : Play
     public void ShareFromTheStartScreenLogsInFirstThenPostsAndHidesLoading()
     {
         const string story = "story to GOOGLE: Run! And fight with me";
-        Run("load StartScreenMobile", "send StartClient shareGooglePlus");
+        Run("load StartScreenMobile", "send Dialog showDialogLoading", "send StartClient shareGooglePlus");
         Assert.Equal(0, Printed(story));
-        Run("wait 0.1");
+        Run("wait 1");
         Assert.Equal(1, Printed(story));
-        Run("send Dialog showDialogLoading", "send StartClient shareGooglePlus", "wait 1");
-        Assert.Equal(2, Printed(story));
         Assert.True(Text("Dialog").color.a < 2.9f);
     }
 

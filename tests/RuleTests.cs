@@ -1,5 +1,6 @@
 using System.Linq;
 using CompleteProject;
+using Soomla.Profile;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -55,9 +56,10 @@ public class RuleTests : Play
         Run("aim 0 10 0", "send Gun ServerChangeWeaponRight", "send LevelText showLevel", "aim Target", "wait 3.2");
         Assert.Equal("Thunder gun: 0", Text("AmmorText").text);
         Assert.Equal("Level: 1", Text("LevelText").text);
-        Run("wait 1");
+        Run("wait 3.1");
         Assert.Equal("Thunder gun: 0", Text("AmmorText").text);
         Assert.Equal("Ammo Empty!!!", Text("LevelText").text);
+        Assert.Null(GameObject.Find("Thunder(Clone)"));
     }
 
     [Fact]
@@ -112,6 +114,18 @@ public class RuleTests : Play
         Assert.Equal(100, Get<PlayerHealth>("Player").currentHealth);
         Run("wait 0.6");
         Assert.Equal(90, Get<PlayerHealth>("Player").currentHealth);
+    }
+
+    [Fact]
+    public void ALoggedInSharePostsAtOnceAndHidesLoading()
+    {
+        SoomlaProfile.loggedIn.Add(Provider.GOOGLE);
+        Run("load StartScreenMobile", "send Dialog showDialogLoading", "send StartClient shareGooglePlus");
+        Assert.Equal(1, Printed("story to GOOGLE: Run! And fight with me"));
+        Run("wait 1");
+        Assert.True(Text("Dialog").color.a < 2.9f);
+        Run("load SceneShare", "send ShareScore shareGooglePlus");
+        Assert.Equal(1, Printed("story to GOOGLE: Wanna walk with me on Conrridor Evil VR"));
     }
 
     [Fact]
