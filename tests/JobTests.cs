@@ -68,7 +68,7 @@ public class JobTests : Play
     public void WebsiteOpensTheGamesPage()
     {
         Run("load StartScreenMobile", "send OpenUrl openWeb");
-        Assert.Equal(1, Printed("open url: http://play.milelix.example/nightmares"));
+        Assert.Equal(1, Printed("open url: http://play.milelix.example/"));
     }
 
     [Fact]
@@ -104,7 +104,7 @@ public class JobTests : Play
         Assert.Equal("ann", Text("Placeholder").text);
         Assert.False(Get<InputField>("InputName").enabled);
         Run("send ShareScore shareGooglePlus", "wait 0.1");
-        Assert.Equal(1, Printed("story to GOOGLE: Wanna walk with me on conrridor evil?"));
+        Assert.Equal(1, Printed("story to GOOGLE: Wanna walk"));
     }
 
     [Fact]

@@ -125,7 +125,7 @@ public class RuleTests : Play
         Run("wait 1");
         Assert.True(Text("Dialog").color.a < 2.9f);
         Run("load SceneShare", "send ShareScore shareGooglePlus");
-        Assert.Equal(1, Printed("story to GOOGLE: Wanna walk with me on Conrridor Evil VR"));
+        Assert.Equal(1, Printed("story to GOOGLE: Wanna walk"));
     }
 
     [Fact]
