@@ -125,17 +125,17 @@ public static class Program
             {
                 Console.WriteLine("{0}: image alpha {1:0.00}", o.name, graphic.color.a);
             }
-            if (o.GetComponent<InputField>() != null)
+            if (o.GetComponent<InputField>() is InputField field)
             {
-                Console.WriteLine("{0}: input enabled {1}", o.name, o.GetComponent<InputField>().enabled);
+                Console.WriteLine("{0}: input enabled {1}", o.name, field.enabled);
             }
             if (o.light != null)
             {
                 Console.WriteLine("{0}: light {1}", o.name, o.light.enabled ? "on" : "off");
             }
-            if (o.GetComponent<Animator>() != null)
+            if (o.GetComponent<Animator>() is Animator animator)
             {
-                Console.WriteLine("{0}: triggers {1}", o.name, string.Join(" ", o.GetComponent<Animator>().triggers));
+                Console.WriteLine("{0}: triggers {1}", o.name, string.Join(" ", animator.triggers));
             }
             int? health = o.GetComponent<PlayerHealth>()?.currentHealth ?? o.GetComponent<EnemyHealth>()?.currentHealth;
             if (health != null)

@@ -143,16 +143,12 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public bool isPlaying;
-
         public void Play()
         {
-            isPlaying = true;
         }
 
         public void Stop()
         {
-            isPlaying = false;
         }
     }
 
@@ -170,11 +166,8 @@ namespace UnityEngine
 
     public class LineRenderer : Renderer
     {
-        readonly Vector3[] positions = new Vector3[2];
-
         public void SetPosition(int index, Vector3 position)
         {
-            positions[index] = position;
         }
     }
 

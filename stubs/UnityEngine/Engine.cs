@@ -45,8 +45,7 @@ namespace UnityEngine
             CallAll("FixedUpdate");
             CallAll("Update");
 
-            // A small margin keeps float rounding from putting a due call off by a frame.
-            foreach (var invoke in invokes.Where(i => i.time <= Time.time + 0.001f).ToList())
+            foreach (var invoke in invokes.Where(i => IsDue(i.time)).ToList())
             {
                 invokes.Remove(invoke);
                 if (invoke.repeatRate > 0)
@@ -63,7 +62,7 @@ namespace UnityEngine
                 agent.transform.position = Vector3.MoveTowards(agent.transform.position, agent.destination.Value, agent.speed * Time.deltaTime);
             }
 
-            foreach (var destroy in destroys.Where(d => d.time <= Time.time + 0.001f).ToList())
+            foreach (var destroy in destroys.Where(d => IsDue(d.time)).ToList())
             {
                 destroys.Remove(destroy);
                 Remove(destroy.gameObject);
@@ -83,7 +82,15 @@ namespace UnityEngine
             }
         }
 
-        internal static IEnumerable<T> Active<T>() where T : Component
+        /// <summary>
+        /// A small margin keeps float rounding from putting a due call or destroy off by a frame.
+        /// </summary>
+        static bool IsDue(float time)
+        {
+            return time <= Time.time + 0.001f;
+        }
+
+        internal static List<T> Active<T>() where T : Component
         {
             return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).ToList();
         }
@@ -147,7 +154,7 @@ namespace UnityEngine
         /// </summary>
         static void Triggers()
         {
-            var colliders = Active<Collider>().ToList();
+            var colliders = Active<Collider>();
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < colliders.Count; i++)
             {
