@@ -74,12 +74,16 @@ public class ShareScoreToServer : MonoBehaviour
         {
             
             SoomlaProfile.Login(Provider.GOOGLE);
+            // Removed first, so that repeated presses leave one handler.
+            ProfileEvents.OnLoginFinished -= resultGooglePlus;
             ProfileEvents.OnLoginFinished += resultGooglePlus;
         }
     }
 
     public void resultGooglePlus(UserProfile profile, string str)
     {
+        // A press posts once, on the first login that finishes.
+        ProfileEvents.OnLoginFinished -= resultGooglePlus;
         // Checked again because the handler runs whenever a login finishes, not only when it
         // succeeds.
         if (SoomlaProfile.IsLoggedIn(Provider.GOOGLE))

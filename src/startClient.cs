@@ -57,26 +57,34 @@ public class startClient : MonoBehaviour
         {
             
             SoomlaProfile.Login(Provider.GOOGLE);
-            // Posting continues in resultGooglePlus once the login event arrives.
+            // Posting continues in resultGooglePlus once the login event arrives. It is removed
+            // first, so that repeated presses leave one handler.
+            ProfileEvents.OnLoginFinished -= resultGooglePlus;
             ProfileEvents.OnLoginFinished += resultGooglePlus;
         }
     }
 
     /// <summary>
-    /// Both callbacks ignore their arguments and only stop the loading message.
+    /// Both callbacks ignore their arguments, stop the loading message and remove both handlers.
     /// </summary>
     public void onfinishShare(Provider pro, SocialActionType type, string str)
     {
 		DialogNotify.hideDialogLoading ();
+        ProfileEvents.OnSocialActionFinished -= onfinishShare;
+        ProfileEvents.OnSocialActionFailed -= onfaileShare;
     }
 
     public void onfaileShare(Provider pro, SocialActionType type, string str, string error)
     {
 		DialogNotify.hideDialogLoading ();
+        ProfileEvents.OnSocialActionFinished -= onfinishShare;
+        ProfileEvents.OnSocialActionFailed -= onfaileShare;
     }
 
     public void resultGooglePlus(UserProfile profile, string str)
     {
+        // A press posts once, on the first login that finishes.
+        ProfileEvents.OnLoginFinished -= resultGooglePlus;
         if (SoomlaProfile.IsLoggedIn(Provider.GOOGLE))
         {
 

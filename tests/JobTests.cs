@@ -40,7 +40,12 @@ public class JobTests : Play
     public void ShareFromTheStartScreenLogsInFirstThenPostsAndHidesLoading()
     {
         const string story = "story to GOOGLE: Run! And fight with me";
-        Run("load StartScreenMobile", "send Dialog showDialogLoading", "send StartClient shareGooglePlus");
+        Run("load StartScreenMobile", "send Dialog showDialogLoading");
+        // Two presses before the login has finished post one story.
+        GameObject start = GameObject.Find("StartClient");
+        start.SendMessage("shareGooglePlus");
+        start.SendMessage("shareGooglePlus");
+        Run("wait 0.02");
         Assert.Equal(0, Printed(story));
         Run("wait 1");
         Assert.Equal(1, Printed(story));
@@ -103,7 +108,9 @@ public class JobTests : Play
         Assert.Equal("Your Level: 0", Text("YourLevel").text);
         Assert.Equal("ann", Text("Placeholder").text);
         Assert.False(Get<InputField>("InputName").enabled);
-        Run("send ShareScore shareGooglePlus", "wait 0.1");
+        GameObject.Find("ShareScore").SendMessage("shareGooglePlus");
+        GameObject.Find("ShareScore").SendMessage("shareGooglePlus");
+        Run("wait 0.1");
         Assert.Equal(1, Printed("story to GOOGLE: Wanna walk"));
     }
 

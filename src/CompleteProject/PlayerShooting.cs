@@ -265,6 +265,8 @@ namespace CompleteProject
             if (Physics.Raycast(shootRay, out shootHit, range, shootableMask))
             {
                 isShootEnemy = true;
+                // An enemy in line stops the count to go home.
+                level.hideCountDown();
                 //check thunder
                 if (isGunThunder)
                 {
@@ -285,6 +287,11 @@ namespace CompleteProject
 
 
 
+                }
+                else
+                {
+                    // Time on target with another gun does not charge the thunder gun.
+                    countTimeThunder = Time.time;
                 }
 
 
