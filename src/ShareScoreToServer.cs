@@ -1,9 +1,7 @@
 using System;
-using System.Security.Policy;
 using UnityEngine;
 using Soomla.Profile;
 using UnityEngine.UI;
-using Url = System.Uri;
 
 /// <summary>
 /// Share screen showing the saved score, level and username.
