@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// One test a job of the game, in the order of shared/jobs.md.
+/// One test for each thing the game does, from the start screen to the level.
 /// </summary>
 public class JobTests : Play
 {
